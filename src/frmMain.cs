@@ -393,10 +393,15 @@ namespace sudokuplus
 
         private void ColorSpecialCells()
         {
-            _controlGrid[_SCarray[0, 0], _SCarray[0, 1]].BackColor = System.Drawing.Color.Red;
-            _controlGrid[_SCarray[1, 0], _SCarray[1, 1]].BackColor = System.Drawing.Color.Blue;
-            _controlGrid[_SCarray[2, 0], _SCarray[2, 1]].BackColor = System.Drawing.Color.Green;
-            _controlGrid[_SCarray[3, 0], _SCarray[3, 1]].BackColor = System.Drawing.Color.Yellow;
+            // A destroyed special cell holds -1 and keeps its box colour.
+            if (!(_SCarray[0, 0] == -1))
+                _controlGrid[_SCarray[0, 0], _SCarray[0, 1]].BackColor = System.Drawing.Color.Red;
+            if (!(_SCarray[1, 0] == -1))
+                _controlGrid[_SCarray[1, 0], _SCarray[1, 1]].BackColor = System.Drawing.Color.Blue;
+            if (!(_SCarray[2, 0] == -1))
+                _controlGrid[_SCarray[2, 0], _SCarray[2, 1]].BackColor = System.Drawing.Color.Green;
+            if (!(_SCarray[3, 0] == -1))
+                _controlGrid[_SCarray[3, 0], _SCarray[3, 1]].BackColor = System.Drawing.Color.Yellow;
         }
 
         public frmMain(string filename)
@@ -462,14 +467,8 @@ namespace sudokuplus
 
         private void SetupSpecialCells(int[,] scells)
         {
-            _SCarray = new int[4, 2];
-            for (int x = 0; x < 4; x++)
-            {
-                for (int y = 0; y < 2; y++)
-                {
-                    _SCarray[x, y] = scells[x, y];
-                }
-            }
+            // The game's own array, as on a new game, so that a cell destroyed later shows here.
+            _SCarray = scells;
 
             // A special cell saved as -1 in column 0 was destroyed. A cell that is already filled
             // and disabled keeps its normal colour.
