@@ -393,15 +393,10 @@ namespace sudokuplus
 
         private void ColorSpecialCells()
         {
-            // A destroyed special cell holds -1 and keeps its box colour.
-            if (!(_SCarray[0, 0] == -1))
-                _controlGrid[_SCarray[0, 0], _SCarray[0, 1]].BackColor = System.Drawing.Color.Red;
-            if (!(_SCarray[1, 0] == -1))
-                _controlGrid[_SCarray[1, 0], _SCarray[1, 1]].BackColor = System.Drawing.Color.Blue;
-            if (!(_SCarray[2, 0] == -1))
-                _controlGrid[_SCarray[2, 0], _SCarray[2, 1]].BackColor = System.Drawing.Color.Green;
-            if (!(_SCarray[3, 0] == -1))
-                _controlGrid[_SCarray[3, 0], _SCarray[3, 1]].BackColor = System.Drawing.Color.Yellow;
+            _controlGrid[_SCarray[0, 0], _SCarray[0, 1]].BackColor = System.Drawing.Color.Red;
+            _controlGrid[_SCarray[1, 0], _SCarray[1, 1]].BackColor = System.Drawing.Color.Blue;
+            _controlGrid[_SCarray[2, 0], _SCarray[2, 1]].BackColor = System.Drawing.Color.Green;
+            _controlGrid[_SCarray[3, 0], _SCarray[3, 1]].BackColor = System.Drawing.Color.Yellow;
         }
 
         public frmMain(string filename)
@@ -662,7 +657,8 @@ namespace sudokuplus
             RecolourGrid();
             if (_profile.GetGameMode() != 0)
             {
-                ColorSpecialCells();
+                // Passes over destroyed cells, which hold -1.
+                SetupSpecialCells(_SCarray);
             }
             lblStatus.Text = "";
         }
