@@ -86,15 +86,15 @@ class clsSudokuGame
         // Next's upper bound is exclusive, so 0, 1 or 2 whole-grid reflections run before the row
         // and column swaps.
         int rndInit = rndForMDFor.Next(0, 3); // Initial changes within the blocks - goes from 0 to 2           
-        string[] MDFor = new string[] { "vertical", "horizontal", "mainDiagonal", "miniDiagonal" };
+        string[] MDFor = new string[] { "vertical", "horizontal", "mainDiagonal", "minorDiagonal" };
         // select a random number of modifications on the 3x3 block
         int numMods = rndForMDFor.Next(101, 1001); // That should be enough!!              
         // The rest of the code is designed to generate ONE final Sudoku grid - not a pattern as is done in the java/javascript version of Sudoku Plus                          
-        // go from vertical, horizontal, mainDiagonal and miniDiagonal
+        // go from vertical, horizontal, mainDiagonal and minorDiagonal
         int r = 0; // so that we go from 0 to rndInit. This allows for initial skewing!
         for (; r < rndInit; r++)
         {
-            string change_MDFor = MDFor[rndForMDFor.Next(0, 3)]; // choose the initial modification technique
+            string change_MDFor = MDFor[rndForMDFor.Next(0, 4)]; // choose the initial modification technique
             switch (change_MDFor)
             {
                 // Mirrors each row left to right: column c trades with column 8 - c. Only c < 4
@@ -186,7 +186,7 @@ class clsSudokuGame
         {
             // choose between swapping the rows or chaning the columns
             // This will even further skew the outcome - for good measure
-            string change_3x3 = changes3x3[rndForMDFor.Next(0, 1)]; // choose the 3x3 modification technique
+            string change_3x3 = changes3x3[rndForMDFor.Next(0, 2)]; // choose the 3x3 modification technique
             switch (change_3x3)
             {
                 case "swapRow":                    
@@ -509,8 +509,11 @@ class clsSudokuGame
             { // chosen as a "choice of preference"
                 for (int j = yblk * 3; j < 3 + 3 * yblk; j++)
                 {
+                    // A special cell that already shows its digit has opened, so it is not
+                    // opened again.
+                    bool opened = grid[i, j] == _gridSol[i, j];
                     grid[i, j] = _gridSol[i, j]; // reveal the block!                    
-                    if (SpecialCellType(i, j) >= 0 && i != x && j != y)
+                    if (SpecialCellType(i, j) >= 0 && !opened && (i != x || j != y))
                     { // if our "personal space" is taken - so the block contains another special cell
                         // make it go around!!!
                         grid = ArcadeCheckGrid(grid, i, j, grid[i, j]); // again return it to the parent!
@@ -524,8 +527,9 @@ class clsSudokuGame
             {                
                 // the difﬁcult to ﬁnd the entire “column or row” of that value 
                 // related to the selected point is completely revealed.                
+                bool opened = grid[x, i] == _gridSol[x, i];
                 grid[x, i] = _gridSol[x, i];                
-                if (SpecialCellType(x, i) >= 0 && i != y) // the idea is the same - if another SC is present
+                if (SpecialCellType(x, i) >= 0 && !opened && i != y) // the idea is the same - if another SC is present
                 {                                        
                     // recurse until our exit condition
                     grid = ArcadeCheckGrid(grid, x, i, grid[x, i]);
@@ -540,8 +544,9 @@ class clsSudokuGame
             {
                 // the difﬁcult to ﬁnd the entire “column or row” of that value 
                 // related to the selected point is completely revealed.                
+                bool opened = grid[i, y] == _gridSol[i, y];
                 grid[i, y] = _gridSol[i, y];
-                if (SpecialCellType(i, y) >= 0 && i != x) // the idea is the same - if another SC is present
+                if (SpecialCellType(i, y) >= 0 && !opened && i != x) // the idea is the same - if another SC is present
                 {
                     // recurse until our exit condition
                     grid = ArcadeCheckGrid(grid, i, y, grid[i, y]);
@@ -563,8 +568,9 @@ class clsSudokuGame
                         // the difﬁcult to ﬁnd the entire “column or row” of that value 
                         // related to the selected point is completely revealed.                            
                         // this is still done from the x and y values instead of i and j ...
+                        bool opened = grid[i, j] == _gridSol[i, j];
                         grid[i, j] = _gridSol[i, j];
-                        if (SpecialCellType(i, j) >= 0 && i != x && j != y)
+                        if (SpecialCellType(i, j) >= 0 && !opened && (i != x || j != y))
                         { // the idea is the same - if another SC is present                                
                             // recurse until our exit condition
                             grid = ArcadeCheckGrid(grid, i, j, grid[i, j]);

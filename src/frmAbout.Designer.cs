@@ -10,6 +10,10 @@ namespace sudokuplus
             {
                 components.Dispose();
             }
+            if (disposing && (BackgroundImage != null))
+            {
+                BackgroundImage.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -377,6 +377,10 @@ namespace sudokuplus
             {
                 components.Dispose();
             }
+            if (disposing && (BackgroundImage != null))
+            {
+                BackgroundImage.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -48,6 +48,7 @@ namespace sudokuplus
         private System.Windows.Forms.SaveFileDialog saveGameDialog;
         private System.Windows.Forms.ToolStripMenuItem saveGameToolStripMenuItem;
         private System.Windows.Forms.Timer barUpdate;
+        private System.Windows.Forms.ToolTip toolTip1;
         [System.Diagnostics.DebuggerStepThrough()]
         private void InitializeComponent()
         {
@@ -79,6 +80,7 @@ namespace sudokuplus
             this.pbarTimeBar = new System.Windows.Forms.ProgressBar();
             this.saveGameDialog = new System.Windows.Forms.SaveFileDialog();
             this.barUpdate = new System.Windows.Forms.Timer(this.components);
+            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.menuMain.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbPause)).BeginInit();
             this.SuspendLayout();
@@ -678,10 +680,6 @@ namespace sudokuplus
             _grid = SudokuGame.GetHint(_grid);
 
             UpdateGrid(_grid, false);
-            if (_profile.GetGameMode() == 1)
-            {
-                if (SudokuGame.CheckArcadeVictory(_grid)) ArcadeVictory();
-            }
 
             if (_profile.GetGameMode() == 0)
             {
@@ -694,6 +692,11 @@ namespace sudokuplus
                 // 10s to the elapsed time.
                 arcadeTime -= new System.TimeSpan(0, 0, 10);
                 lblStatus.Text = "Hint provided! 10s subtracted to game time!";
+            }
+
+            if (_profile.GetGameMode() == 1)
+            {
+                if (SudokuGame.CheckArcadeVictory(_grid)) ArcadeVictory();
             }
         }
 
@@ -1045,6 +1048,7 @@ namespace sudokuplus
                 helpForm = new frmHelp(1);
 
             helpForm.ShowDialog();
+            helpForm.Dispose();
         }
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1052,6 +1056,7 @@ namespace sudokuplus
             PauseGame();
             frmAbout aboutForm = new frmAbout();
             aboutForm.ShowDialog();
+            aboutForm.Dispose();
         }
         private void frmMain_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
         {
@@ -1081,6 +1086,7 @@ namespace sudokuplus
                     lblStatus.Text = "Completed!";
                     frmHallofFame hofForm = new frmHallofFame(gameTime, 0, _profile, 0);
                     hofForm.ShowDialog();
+                    hofForm.Dispose();
                     Hide();
                 }
 
@@ -1152,8 +1158,9 @@ namespace sudokuplus
 
             if (_profile.GetGameMode() == 1)
             {
-                // A new arcade game always starts again at level 1.
+                // A new arcade game always starts again at level 1, which is played on Easy.
                 _profile.SetLvl(1);
+                _profile.SetDifficuty("Easy");
                 Text = "Sudoku+ [" + _profile.GetName() + "] - Level " + _profile.GetLvl();
             }
 
@@ -1262,6 +1269,7 @@ namespace sudokuplus
                     lblStatus.Text = "Time's up!";
                     frmHallofFame hofForm = new frmHallofFame(gameTime, _profile.GetLvl(), _profile, 2);
                     hofForm.ShowDialog();
+                    hofForm.Dispose();
                     Hide();
                 }
             }
@@ -1273,7 +1281,6 @@ namespace sudokuplus
         /// </summary>
         private void pbarTimeBar_MouseHover(object sender, EventArgs e)
         {
-            System.Windows.Forms.ToolTip toolTip1 = new System.Windows.Forms.ToolTip();
             toolTip1.SetToolTip(pbarTimeBar, arcadeTime.TotalSeconds.ToString() + "s");
         }
 
@@ -1282,24 +1289,20 @@ namespace sudokuplus
             System.Windows.Forms.TextBox theBox = (System.Windows.Forms.TextBox)sender;
             if (theBox.BackColor == System.Drawing.Color.Red)
             {
-                System.Windows.Forms.ToolTip specialcelltoolTip = new System.Windows.Forms.ToolTip();
-                specialcelltoolTip.SetToolTip(theBox, "Red Special Cell: Clear it correctly to clear a whole box!");
+                toolTip1.SetToolTip(theBox, "Red Special Cell: Clear it correctly to clear a whole box!");
             }
 
             else if (theBox.BackColor == System.Drawing.Color.Blue)
             {
-                System.Windows.Forms.ToolTip specialcelltoolTip = new System.Windows.Forms.ToolTip();
-                specialcelltoolTip.SetToolTip(theBox, "Blue Special Cell: Clear it correctly to clear a whole row!");
+                toolTip1.SetToolTip(theBox, "Blue Special Cell: Clear it correctly to clear a whole row!");
             }
             else if (theBox.BackColor == System.Drawing.Color.Green)
             {
-                System.Windows.Forms.ToolTip specialcelltoolTip = new System.Windows.Forms.ToolTip();
-                specialcelltoolTip.SetToolTip(theBox, "Green Special Cell: Clear it correctly to clear a whole column!");
+                toolTip1.SetToolTip(theBox, "Green Special Cell: Clear it correctly to clear a whole column!");
             }
             else if (theBox.BackColor == System.Drawing.Color.Yellow)
             {
-                System.Windows.Forms.ToolTip specialcelltoolTip = new System.Windows.Forms.ToolTip();
-                specialcelltoolTip.SetToolTip(theBox, "Yellow Special Cell: Clear it correctly to all cells of the same digit!");
+                toolTip1.SetToolTip(theBox, "Yellow Special Cell: Clear it correctly to all cells of the same digit!");
             }
         }
 

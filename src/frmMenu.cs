@@ -81,6 +81,7 @@ namespace sudokuplus
             profile.SetDifficuty(GetDifficulty());
             frmHallofFame hofForm = new frmHallofFame(TimeSpan.Zero, 0, profile, 1);
             hofForm.ShowDialog();
+            hofForm.Dispose();
         }
 
         private void btnExit_Click(object sender, EventArgs e)

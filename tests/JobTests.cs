@@ -218,9 +218,11 @@ namespace sudokuplus.Tests
 
             frmMain arcade = Game(1);
             clsProfile profile = Get<clsProfile>(arcade, "_profile");
-            profile.SetLvl(4);
+            profile.SetLvl(16);
+            profile.SetDifficuty("Hard");
             Click(arcade, "newGameToolStripMenuItem_Click");
             Assert.Equal(1, profile.GetLvl());
+            Assert.Equal(30, All().Count(c => Cells(arcade)[c[0], c[1]].Text == ""));
             Assert.Equal("Sudoku+ [Tess] - Level 1", arcade.Text);
             Assert.Equal(TimeSpan.FromSeconds(200), Get<TimeSpan>(arcade, "arcadeTime"));
         }

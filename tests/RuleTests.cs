@@ -153,6 +153,12 @@ namespace sudokuplus.Tests
             game.destroySpecialCell(1, 2);
             grid = game.ArcadeCheckGrid(new int[9, 9], 1, 7, game.gridSol[1, 7]);
             Assert.All(All(), c => Assert.Equal(c[0] == 1, grid[c[0], c[1]] != 0));
+
+            // Box (0, 5) opens row cell (1, 3), whose row opens column cell (1, 5), whose column
+            // holds (0, 5) again: each opens once.
+            game = Arcade(new int[,] { { 0, 5 }, { 1, 5 }, { 1, 3 }, { -1, -1 } });
+            Assert.Null(Record.Exception(() => grid = game.ArcadeCheckGrid(new int[9, 9], 0, 5, game.gridSol[0, 5])));
+            Assert.All(All(), c => Assert.Equal(c[0] < 3 && c[1] / 3 == 1 || c[0] == 1 || c[1] == 5, grid[c[0], c[1]] != 0));
         }
 
         [Fact]
