@@ -108,8 +108,7 @@ class clsSudokuGame
                         if (i % 9 < 4)
                         {
                             int temp = mdfPattern[i];
-                            double quotient = Math.Floor((double)i / 9);// use the count - should be same as V*H!!
-                            int iquotient = (int)quotient;
+                            int iquotient = i / 9;// use the count - should be same as V*H!!
                             int newInd = 9 * iquotient + 8 - (i - 9 * iquotient);
                             mdfPattern[i] = mdfPattern[newInd];
                             mdfPattern[newInd] = temp;
@@ -121,12 +120,10 @@ class clsSudokuGame
                 case "horizontal":
                     for (int i = 0; i < 81; i++)
                     {
-                        if (Math.Floor((double)i / 9) < 4) // 4 as 7 simply duplicates the previous case!
+                        if (i / 9 < 4) // 4 as 7 simply duplicates the previous case!
                         { // note that the full flip should also have worked but just to make things faster I've done it in this manner.
-                            double mod = Math.Floor((double)i % 9);
-                            double quotient = Math.Floor((double)i / 9);
-                            int imod = (int)mod;
-                            int iquotient = (int)quotient;
+                            int imod = i % 9;
+                            int iquotient = i / 9;
                             int temp = mdfPattern[i];
                             int newInd = imod + (8 - iquotient) * 9; // i.e. everything is mirrored accross the horizontal axis!                
                             mdfPattern[i] = mdfPattern[newInd];
@@ -135,20 +132,17 @@ class clsSudokuGame
                     } break;
                 // Reflects across the anti-diagonal: (r, c) trades with (8 - c, 8 - r). The test r
                 // + c < 8 visits each pair once, because the partner has r + c > 8, and cells with
-                // r + c = 8 map to themselves. Flooring the double sum still yields r + c, since
-                // the fraction from i / 9 is below 1. Example: i = 1 (row 0, column 1) gives
+                // r + c = 8 map to themselves. Example: i = 1 (row 0, column 1) gives
                 // newInd = 7 * 9 + 8 = 71 (row 7, column 8).
                 case "mainDiagonal":
                     for (int i = 0; i < 81; i++)
                     {
-                        if (Math.Floor((double)i / 9 + i % 9) < 8)
+                        if (i / 9 + i % 9 < 8)
                         {
                             // Main diagonal is the main diagonal - a simple "flip" will "adjust" it
                             // This is a diagonal flip!!
-                            double mod = Math.Floor((double)i % 9);
-                            double quotient = Math.Floor((double)i / 9);
-                            int imod = (int)mod;
-                            int iquotient = (int)quotient;
+                            int imod = i % 9;
+                            int iquotient = i / 9;
                             int temp = mdfPattern[i];
                             int newInd = (8 - imod) * 9 + 8 - iquotient;
                             mdfPattern[i] = mdfPattern[newInd];
@@ -162,16 +156,14 @@ class clsSudokuGame
                 case "minorDiagonal":
                     for (int i = 0; i < 81; i++)
                     {
-                        if (Math.Floor((double)i / 9) < i % 9)
+                        if (i / 9 < i % 9)
                         {
                             // Minor diagonal is the main diagonal + 4 - this is a simple flip operation + a lateral move 
                             // This is a diagonal flip!!
-                            double mod = Math.Floor((double)i % 9);
-                            double quotient = Math.Floor((double)i / 9);
-                            int imod = (int)mod;
-                            int iquotient = (int)quotient;
+                            int imod = i % 9;
+                            int iquotient = i / 9;
                             int temp = mdfPattern[i];
-                            int newInd = iquotient + (imod) * 9;
+                            int newInd = iquotient + imod * 9;
                             mdfPattern[i] = mdfPattern[newInd];
                             mdfPattern[newInd] = temp;
                         }
@@ -202,8 +194,7 @@ class clsSudokuGame
                     { // just stick to the // somewhat skewed - but there's a point...
                         row1[z] = mdfPattern[firstRow + z];
                     }
-                    double d = (double)Math.Floor((double)rowIndex / 9);
-                    int rowIndex3x3 = (int)d;
+                    int rowIndex3x3 = rowIndex / 9;
                     int secondRow = 0;
                     // The partner row is drawn from the same band of three as the chosen row. Flat
                     // starts up to 18 are rows 0 to 2, and starts up to 45 are rows 3 to 5.
@@ -497,8 +488,6 @@ class clsSudokuGame
         int SCType = SpecialCellType(x, y);
         int xblk;
         int yblk;
-        int xtenu;
-        int ytenu;
         if (SCType == 0) // first type - the unique cell!
         {            
             // if its a value unique to the 3x3 block the whole block is revealed

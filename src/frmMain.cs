@@ -734,7 +734,7 @@ namespace sudokuplus
                 int x = SudokuGame.getHintCoord("x");
                 int y = SudokuGame.getHintCoord("y");
 
-                _controlGrid[x, y].BackColor = System.Drawing.Color.LightGoldenrodYellow;
+                _controlGrid[x, y].BackColor = hintColour;
                 _controlGrid[x, y].Enabled = false;
             }
 
